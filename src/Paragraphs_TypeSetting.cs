@@ -556,9 +556,9 @@ namespace Klei_Kodesh
             find.Forward = true;
             find.Wrap = WordInterop.WdFindWrap.wdFindStop;
             find.Execute(Replace: WordInterop.WdReplace.wdReplaceAll);
-            // In a replacement, "^p" is a paragraph mark. This removes a tab that starts a
-            // paragraph inside the range; Forward and Wrap carry over from the first search.
-            find.Text = "^p\t"; find.Replacement.Text = "^p";
+            // In a replacement, "^p" is a paragraph mark. This removes the tab that CenterLastLine
+            // puts just before a paragraph mark; Forward and Wrap carry over from the first search.
+            find.Text = "\t^p"; find.Replacement.Text = "^p";
             find.Execute(Replace: WordInterop.WdReplace.wdReplaceAll);
         }
     }

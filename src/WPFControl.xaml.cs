@@ -98,7 +98,7 @@ namespace Klei_Kodesh
         {
             try
             {
-                undoRecord.StartCustomRecord("חלון מצחת למילה הראשונה");
+                undoRecord.StartCustomRecord("חלון מתחת למילה הראשונה");
             }
             catch { }
 
@@ -335,6 +335,7 @@ namespace Klei_Kodesh
             try
             {
                 AlignColumns.AlignColumns_WholeDoc();
+                undoRecord.EndCustomRecord();
             }
             catch
             {
@@ -353,6 +354,7 @@ namespace Klei_Kodesh
             try
             {
                 AlignColumns.AlignColumns_Selection();
+                undoRecord.EndCustomRecord();
             }
             catch
             {
