@@ -63,7 +63,7 @@ namespace Klei_Kodesh
                         try
                         {
                             currentParagraphRange.Collapse();
-                            currentParagraphRange.MoveEndUntil(" ");
+                            currentParagraphRange.MoveEndUntil(" \r");
                             currentParagraphRange.set_Style(firstWordStyle);
                         }
                         catch (Exception ex) { if (errorString != ex.Message) { errorString = ex.Message; MessageBox.Show(errorString); } }
@@ -101,7 +101,7 @@ namespace Klei_Kodesh
                             try
                             {
                                 currentParagraphRange.Collapse();
-                                currentParagraphRange.MoveEndUntil(" ");
+                                currentParagraphRange.MoveEndUntil(" \r");
                                 // Execute applies the dialog to the current Selection, so each
                                 // first word must be selected first. The original selection is
                                 // restored afterwards.
@@ -132,7 +132,7 @@ namespace Klei_Kodesh
                 {
                     try
                     {
-                        currentParagraphRange.Collapse(); currentParagraphRange.MoveEndUntil(" ");
+                        currentParagraphRange.Collapse(); currentParagraphRange.MoveEndUntil(" \r");
                         char chr = currentParagraphRange.Text.ToCharArray()[0]; //2=Footnote reference
                         switch ((int)chr)
                         {
@@ -170,7 +170,7 @@ namespace Klei_Kodesh
                     {
                         try
                         {
-                            currentParagraphRange.Collapse(); currentParagraphRange.MoveEndUntil(" ");
+                            currentParagraphRange.Collapse(); currentParagraphRange.MoveEndUntil(" \r");
                             char chr = currentParagraphRange.Text.ToCharArray()[0]; //2=Footnote reference
                             switch ((int)chr)
                             {

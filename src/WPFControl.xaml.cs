@@ -26,12 +26,13 @@ namespace Klei_Kodesh
         UndoRecord undoRecord;
 
         /// <summary>
-        /// Each flag is true only between a MouseEnter and the ValueChanged that the hover's load
-        /// raises.
+        /// Each flag is true only while a MouseEnter loads the document's value into its box.
         /// </summary>
         bool doNotSetSpaceBefore = false;
         bool doNotSetSpaceAfter = false;
         bool doNotSetLineSpacing = false;
+        bool doNotSetWordsSpacing = false;
+        bool doNotSetCharachterWidth = false;
 
         public WPFControl()
         {
@@ -373,9 +374,8 @@ namespace Klei_Kodesh
 
         private void PragraphSpaceAfter_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            // The flag swallows the single ValueChanged raised when MouseEnter loads the
-            // document's current value, so hovering does not write that value back to the
-            // selection. It clears itself after that one event.
+            // The flag swallows the ValueChanged raised when MouseEnter loads the document's
+            // current value, so hovering does not write that value back to the selection.
             if (doNotSetSpaceAfter)
                 doNotSetSpaceAfter = false;
             else
@@ -384,9 +384,10 @@ namespace Klei_Kodesh
 
         private void PragraphSpaceAfter_UpDown_Panel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            // Set before assigning Value, because the assignment raises ValueChanged at once.
+            // Set around the assignment: it raises ValueChanged at once, or not at all when the value is unchanged.
             doNotSetSpaceAfter = true;
             PragraphSpaceAfter_UpDown.Value = Spacing.GetSpaceAfter();
+            doNotSetSpaceAfter = false;
         }
 
         // ------------------------------------------------------ PragraphSpaceBefore_UpDown ----------------
@@ -400,9 +401,10 @@ namespace Klei_Kodesh
 
         private void PragraphSpaceBefore_UpDown_Panel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            // Set before assigning Value, because the assignment raises ValueChanged at once.
+            // Set around the assignment: it raises ValueChanged at once, or not at all when the value is unchanged.
             doNotSetSpaceBefore = true;
             PragraphSpaceBefore_UpDown.Value = Spacing.GetSpaceBefore();
+            doNotSetSpaceBefore = false;
         }
 
         // ------------------------------------------------------ LinesSpacing_UpDown ----------------
@@ -416,20 +418,26 @@ namespace Klei_Kodesh
 
         private void LinesSpacing_UpDown_Panel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            // Set before assigning Value, because the assignment raises ValueChanged at once.
+            // Set around the assignment: it raises ValueChanged at once, or not at all when the value is unchanged.
             doNotSetLineSpacing = true;
             LinesSpacing_UpDown.Value = Spacing.GetLineSpacing();
+            doNotSetLineSpacing = false;
         }
 
         // ------------------------------------------------------ WordsSpacing_UpDown ----------------
         private void WordsSpacing_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            Spacing.SetSpaceBetweenWords(Globals.ThisAddIn.Application.Selection.Range, WordsSpacing_UpDown.Value);
+            if (doNotSetWordsSpacing)
+                doNotSetWordsSpacing = false;
+            else
+                Spacing.SetSpaceBetweenWords(Globals.ThisAddIn.Application.Selection.Range, WordsSpacing_UpDown.Value);
         }
 
         private void WordsSpacing_UpDown_Panel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
+            doNotSetWordsSpacing = true;
             WordsSpacing_UpDown.Value = Spacing.GetSpaceBetweenWords();
+            doNotSetWordsSpacing = false;
         }
 
         // ------------------------------------------------------ Reset buttons ----------------        
@@ -437,8 +445,7 @@ namespace Klei_Kodesh
         private void PragraphSpaceBefore_ResetButton_Click(object sender, RoutedEventArgs e)
         {
             PragraphSpaceBefore_UpDown.Value = 0;
-            // Applied explicitly because ValueChanged does not fire when the box already shows 0,
-            // and may be swallowed by a pending flag.
+            // Applied explicitly because ValueChanged does not fire when the box already shows 0.
             Spacing.SetSpaceBefore(Globals.ThisAddIn.Application.Selection.Range, PragraphSpaceBefore_UpDown.Value);
         }
 
@@ -446,7 +453,7 @@ namespace Klei_Kodesh
         {
             PragraphSpaceAfter_UpDown.Value = default_PragraphSpaceAfter_UpDown;
             // Applied explicitly because ValueChanged does not fire when the box already shows the
-            // default, and may be swallowed by a pending flag.
+            // default.
             Spacing.SetSpaceAfter(Globals.ThisAddIn.Application.Selection.Range, PragraphSpaceAfter_UpDown.Value);
         }
 
@@ -455,7 +462,7 @@ namespace Klei_Kodesh
         {
             LinesSpacing_UpDown.Value = default_LinesSpacing_UpDown;
             // Applied explicitly because ValueChanged does not fire when the box already shows the
-            // default, and may be swallowed by a pending flag.
+            // default.
             Spacing.SetLineSpacing(Globals.ThisAddIn.Application.Selection.Range, LinesSpacing_UpDown.Value);
         }
         
@@ -478,13 +485,18 @@ namespace Klei_Kodesh
         // ------------------------------------------------------ CharachterWidth_UpDown ----------------
         private void CharachterWidth_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            Spacing.SetFontStretch(Globals.ThisAddIn.Application.Selection.Range, CharachterWidth_UpDown.Value);
+            if (doNotSetCharachterWidth)
+                doNotSetCharachterWidth = false;
+            else
+                Spacing.SetFontStretch(Globals.ThisAddIn.Application.Selection.Range, CharachterWidth_UpDown.Value);
         }
 
         private void CharachterWidth_UpDown_Panel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             // Unlike the other getters, GetFontStretch reads from the range it is given.
+            doNotSetCharachterWidth = true;
             CharachterWidth_UpDown.Value = Spacing.GetFontStretch(Globals.ThisAddIn.Application.Selection.Range);
+            doNotSetCharachterWidth = false;
         }
 
         private void ParagraphSettings_Button_Click(object sender, RoutedEventArgs e)
