@@ -82,11 +82,11 @@ namespace Klei_Kodesh
             }
             else
             {
-                Dialog print_Dialog = Globals.ThisAddIn.Application.Dialogs[WdWordDialog.wdDialogFormatFont];  // instance created
+                Dialog fontDialog = Globals.ThisAddIn.Application.Dialogs[WdWordDialog.wdDialogFormatFont];  // instance created
                 // Display() returns -1 only when the dialog is confirmed. The formatting chosen
                 // once is then applied to every matching paragraph. On cancel, nothing is
                 // formatted.
-                if (print_Dialog.Display() == -1)
+                if (fontDialog.Display() == -1)
                 {
                     foreach (Paragraph paragraph in selectionRange.Paragraphs)
                     {
@@ -106,7 +106,7 @@ namespace Klei_Kodesh
                                 // first word must be selected first. The original selection is
                                 // restored afterwards.
                                 currentParagraphRange.Select();
-                                print_Dialog.Execute();
+                                fontDialog.Execute();
                             }
                             catch (Exception ex) { if (errorString != ex.Message) { errorString = ex.Message; MessageBox.Show(errorString); } }
                         }
@@ -155,8 +155,8 @@ namespace Klei_Kodesh
         public static void FirstWordWithoutStyle_FootNotes(Range selectionRange, int paragraphsToSkip
             , List<WdParagraphAlignment> alignmentsToSkip, List<string> stylesNotToSkip)
         {
-            Dialog print_Dialog = Globals.ThisAddIn.Application.Dialogs[WdWordDialog.wdDialogFormatFont];  // instance created
-            if (print_Dialog.Display() == -1)
+            Dialog fontDialog = Globals.ThisAddIn.Application.Dialogs[WdWordDialog.wdDialogFormatFont];  // instance created
+            if (fontDialog.Display() == -1)
             {
                 CostumeWordInterop.AdjustSpaceAfterFootNoteRefrences(selectionRange.Duplicate);
                 foreach (Paragraph paragraph in selectionRange.Paragraphs)
@@ -180,7 +180,7 @@ namespace Klei_Kodesh
                                     break;
                             }
                             currentParagraphRange.Select();
-                            print_Dialog.Execute();
+                            fontDialog.Execute();
                         }
                         catch { }
                     }
