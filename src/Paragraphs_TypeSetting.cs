@@ -414,10 +414,10 @@ namespace Klei_Kodesh
                 find.Execute(Replace: WordInterop.WdReplace.wdReplaceOne);
             }
             catch { }
-            RemoveWindowUnderFirstWordWord_part2(duplicateRange);
+            RemoveRemainingWindowsUnderFirstWord(duplicateRange);
         }
 
-        private static void RemoveWindowUnderFirstWordWord_part2(Range selectionRange)
+        private static void RemoveRemainingWindowsUnderFirstWord(Range selectionRange)
         {
             try
             {
