@@ -498,7 +498,7 @@ namespace Klei_Kodesh
                         {
                             // The centre tab sits at the middle of the column. For example, a 396
                             // pt column gives a tab stop at 198 pt.
-                            tabWidth = (float)(currentParagraphRange.PageSetup.TextColumns.Width / 2);
+                            tabWidth = currentParagraphRange.PageSetup.TextColumns.Width / 2;
                             paragraph.TabStops.ClearAll();
                             paragraph.TabStops.Add(tabWidth, WordInterop.WdAlignmentTabAlignment.wdCenter);
                             currentParagraphRange.Collapse(WordInterop.WdCollapseDirection.wdCollapseEnd);
@@ -512,14 +512,13 @@ namespace Klei_Kodesh
                         } //end if the selected paragraph is not a footnote or an endnote
                         else //Footnote or endnote
                         {
-                            int pageCurrentParagraphStartsAt = (int)currentParagraphRange.get_Information(WdInformation.wdActiveEndPageNumber);
                             // The column width is taken from the page that holds the reference in
                             // the main text. A paragraph with no footnote makes Footnotes[1]
                             // throw, and the catch below shows the message.
                             int indexOfFootnote = currentParagraphRange.Footnotes[1].Index;
                             Range footnoteReference = currentParagraphRange.Document.Footnotes[indexOfFootnote].Reference;
 
-                            tabWidth = (float)(footnoteReference.PageSetup.TextColumns.Width / 2);                            
+                            tabWidth = footnoteReference.PageSetup.TextColumns.Width / 2;                            
                             currentParagraphRange.ParagraphFormat.TabStops.ClearAll();
                             currentParagraphRange.ParagraphFormat.TabStops.Add(tabWidth, WordInterop.WdAlignmentTabAlignment.wdCenter);
                             currentParagraphRange.End -= 1;

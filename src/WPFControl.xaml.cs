@@ -148,9 +148,8 @@ namespace Klei_Kodesh
                 // shift the range the next step starts from. The last step takes the original,
                 // since nothing runs after it.
                 Range selectionRange = CostumeWordInterop.GetSelectionRange();
-                Range selectionRangeDuplicate = selectionRange.Duplicate;
 
-                Paragraphs_TypeSetting.FirstWord(selectionRangeDuplicate, paragraphsToSkip, alignmentsToSkip,
+                Paragraphs_TypeSetting.FirstWord(selectionRange.Duplicate, paragraphsToSkip, alignmentsToSkip,
                                                 activeDocumentStylesList.GetCheckedStyleNames(), FirstWordWithoutStyle_CheckBox.IsChecked.GetValueOrDefault());
                 Paragraphs_TypeSetting.WindowUnderFirstWord(selectionRange.Duplicate, paragraphsToSkip, alignmentsToSkip,
                                                             activeDocumentStylesList.GetCheckedStyleNames());
