@@ -375,9 +375,7 @@ namespace Klei_Kodesh
         {
             // The flag swallows the ValueChanged raised when MouseEnter loads the document's
             // current value, so hovering does not write that value back to the selection.
-            if (doNotSetSpaceAfter)
-                doNotSetSpaceAfter = false;
-            else
+            if (!doNotSetSpaceAfter)
                 Spacing.SetSpaceAfter(Globals.ThisAddIn.Application.Selection.Range, PragraphSpaceAfter_UpDown.Value);
         }
 
@@ -392,9 +390,7 @@ namespace Klei_Kodesh
         // ------------------------------------------------------ PragraphSpaceBefore_UpDown ----------------
         private void PragraphSpaceBefore_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            if (doNotSetSpaceBefore)
-                doNotSetSpaceBefore = false;
-            else
+            if (!doNotSetSpaceBefore)
                 Spacing.SetSpaceBefore(Globals.ThisAddIn.Application.Selection.Range, PragraphSpaceBefore_UpDown.Value);
         }
 
@@ -409,9 +405,7 @@ namespace Klei_Kodesh
         // ------------------------------------------------------ LinesSpacing_UpDown ----------------
         private void LinesSpacing_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            if (doNotSetLineSpacing)
-                doNotSetLineSpacing = false;
-            else
+            if (!doNotSetLineSpacing)
                 Spacing.SetLineSpacing(Globals.ThisAddIn.Application.Selection.Range, LinesSpacing_UpDown.Value);
         }
 
@@ -426,9 +420,7 @@ namespace Klei_Kodesh
         // ------------------------------------------------------ WordsSpacing_UpDown ----------------
         private void WordsSpacing_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            if (doNotSetWordsSpacing)
-                doNotSetWordsSpacing = false;
-            else
+            if (!doNotSetWordsSpacing)
                 Spacing.SetSpaceBetweenWords(Globals.ThisAddIn.Application.Selection.Range, WordsSpacing_UpDown.Value);
         }
 
@@ -484,9 +476,7 @@ namespace Klei_Kodesh
         // ------------------------------------------------------ CharachterWidth_UpDown ----------------
         private void CharachterWidth_UpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<float> e)
         {
-            if (doNotSetCharachterWidth)
-                doNotSetCharachterWidth = false;
-            else
+            if (!doNotSetCharachterWidth)
                 Spacing.SetFontStretch(Globals.ThisAddIn.Application.Selection.Range, CharachterWidth_UpDown.Value);
         }
 
